@@ -132,7 +132,7 @@ namespace Example
             var sfp = Add<SpiderFollowingPlayer>(chaser);
             sfp.target = player;
             sfp.rotationSpeed = 5;
-            Box(chaser, 2, 2, 2, true);
+            Box(chaser, 4, 4, 30, true);
 
             // The player: its controller is scaled with it to 1.7 units high.
             player.layer = PlayerLayer;
@@ -253,7 +253,8 @@ namespace Example
             help.gameManager = gm;
         }
 
-        /// <summary>A track block: three lanes 6 apart from z 0 to 200, its entry point at the start and
+        /// <summary>A track block: three lanes 6 apart from z 0 to 200, its entry point just inside its start
+        /// (the next block's lies 151 past this one's exit point, so it starts where this one ends), and
         /// every hazard the scripts react to. Blocks 2, 7 and 12 end in a turn onto a side path, to
         /// the right or (7) to the left.</summary>
         static GameObject Block(int index, GameObject player, GameObject coinPool, GameObject spiderPool)
@@ -268,15 +269,15 @@ namespace Example
                 var lane = Obj("lane", block, l * Lane, 1.25f, end / 2, "path_collider");
                 Box(lane, Lane, 1, end);
             }
-            Box(Obj("entry_point", block, 0, 10, 0, "entry_point"), 3 * Lane, 40, 2, true);
+            Box(Obj("entry_point", block, 0, 10, 3, "entry_point"), 3 * Lane, 40, 2, true);
             if (turn)
             {
                 Box(Obj("side_path", block, side * 103, 1.25f, 172, "path_collider"), 200, 1, 8);
-                Box(Obj("exit_point", block, side * 52, 10, 172, "exit_point"), 2, 40, 3 * Lane, true);
+                Box(Obj("exit_point", block, side * 55, 10, 172, "exit_point"), 2, 40, 3 * Lane, true);
                 var mover = Obj("mover", block, 0, 1.75f, 169, "mover");
                 Box(mover, Lane, 6, 14, true, 3);
             }
-            else Box(Obj("exit_point", block, 0, 10, 49, "exit_point"), 3 * Lane, 40, 2, true);
+            else Box(Obj("exit_point", block, 0, 10, 52, "exit_point"), 3 * Lane, 40, 2, true);
             Box(Obj("check_point", block, 0, 10, 62, "check_point"), 3 * Lane, 40, 1, true);
             string[] heights = { "camera_height_2", "camera_height_4", "camera_height_6", "camera_height_11", "camera_height_0" };
             for (int i = 0; i < heights.Length; i++) Marker(heights[i], block, 0, 66 + 24 * i);

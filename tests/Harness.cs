@@ -35,6 +35,17 @@ public sealed class Play
         return string.Join("\n", Out.Skip(from));
     }
 
+    /// <summary>Waits a tenth of a second at a time until the condition holds (at most a minute).</summary>
+    public string Until(Func<bool> condition)
+    {
+        int from = Out.Count;
+        for (int i = 0; i < 600 && !condition(); i++) runner.Run("wait 0.1");
+        Assert.True(condition());
+        return string.Join("\n", Out.Skip(from));
+    }
+
+    public static Transform P => Engine.Find("player").transform;
+
     public string Screen => Out.Last(l => l.StartsWith("screen:"));
 
     public static T Get<T>(string name) => Engine.Find(name).GetComponent<T>();

@@ -33,7 +33,7 @@ namespace UnityEngine
     public class GameObject : Object
     {
         [NonSerialized] internal readonly List<Component> components = new List<Component>();
-        [NonSerialized] internal bool activeSelf = true;
+        public bool activeSelf { get; internal set; } = true;
         public string tag = "Untagged";
         public int layer;
         public Transform transform { get; }
