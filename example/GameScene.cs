@@ -74,12 +74,12 @@ namespace Example
             Add<SpiderFrontCol>(Obj("front_col", spider, 0, 0, 25, "spider_front_col"));
             Box(spider.transform.GetChild(0).gameObject, Lane, 4, 4, true, 2);
             Add<SpiderBackCol>(Obj("back_col", spider, 0, 0, -8, "spider_back_col"));
-            Box(spider.transform.GetChild(1).gameObject, Lane, 4, 2, true, 2);
+            Box(spider.transform.GetChild(1).gameObject, 3 * Lane, 4, 2, true, 2);
             var body = Obj("body", spider, 0, 0, 0, "spider_collider");
             body.layer = Obstacles;
             Box(body, 2, 1.5f, 2, false, 0.75f);
 
-            var weapon = Obj("weapon", null, 0, 0, 0, "ninja_weapon", false);
+            var weapon = Obj("ninja_weapon", null, 0, 0, 0, "ninja_weapon", false);
             var ninjaWeapon = Add<NinjaWeapon>(weapon);
             ninjaWeapon.spiderDead = spiderDead;
             Add<Rigidbody>(weapon).useGravity = false;
@@ -319,11 +319,14 @@ namespace Example
             var civer = Obj("RepositionBrokenCiver", block);
             var rbc = Add<RepositionBrokenCiver>(civer);
             rbc.player = player;
-            Add<ExplosionPointEnter>(Marker("explosion_point_enter", civer, 0, 58));
-            Add<ExplosionPointExit>(Marker("explosion_point_exit", civer, 0, 124));
-            var part = Obj("broken_civer_part", Obj("civer_holder", civer, 3, 8, 106.125f), 3, 0, -0.125f);
+            var enter = Obj("explosion_point_enter", civer, 0, 10, 58);
+            Add<ExplosionPointEnter>(enter);
+            var exit = Obj("explosion_point_exit", civer, 0, 10, 124);
+            Add<ExplosionPointExit>(exit);
+            foreach (var g in new[] { enter, exit }) Box(g, 3 * Lane, 40, 1, true);
+            var part = Obj("broken_civer_part", Obj("civer_holder", civer, 3, 8, 114.125f), 3, 0, -0.125f);
             part.transform.localEulerAngles = new Vector3(0, 0, -90);
-            var down = Obj("downfall_object", Obj("downfall_holder", civer, Lane, 3.5f, 112));
+            var down = Obj("downfall_object", Obj("downfall_holder", civer, Lane, 3.5f, 104));
             var pipe = Obj("pipe", Obj("pipe_holder", civer, -Lane, 12, 104));
             foreach (var g in new[] { part, down, pipe })
             {
@@ -335,14 +338,14 @@ namespace Example
             Add<DownFall>(down);
             Add<DownFall>(pipe);
             var pe = Add<PipeExplosion>(pipe);
-            pe.radius = 15;
-            pe.force = 400;
+            pe.radius = 8;
+            pe.force = 1500;
             pe.upWardModifier = 1;
             Obj("pipe_a", pipe);
             Obj("pipe_b", pipe);
             rbc.reposition = new[] { part, down, pipe };
             Box(Obj("explosion_point", civer, -Lane, 1.75f, 104), 4, 2, 4, true, 1);
-            var rubble = Obj("broken_civer_part", civer, Lane, 1.75f, 118);
+            var rubble = Obj("broken_civer_part", civer, Lane, 1.75f, 120);
             rubble.layer = Obstacles;
             Add<BrokenCiver>(rubble);
             Box(rubble, 5, 1, 1, false, 0.5f);

@@ -1,7 +1,7 @@
 // Stand-in for the Unity engine's physics: plain boxes. Colliders are world-space boxes around their
 // transformed corners; rays, sphere overlaps, triggers, the character controller and rigidbodies
-// moving by their velocity. No bouncing or stacking. Queries (Raycast, OverlapSphere) skip
-// triggers, as with the project setting "queries hit triggers" off.
+// moving by their velocity and coming to rest on static boxes. No bouncing or stacking. Queries
+// (Raycast, OverlapSphere) skip triggers, as with the project setting "queries hit triggers" off.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -215,7 +215,22 @@ namespace UnityEngine
             {
                 if (r.isKinematic) continue;
                 if (r.useGravity) r.velocity += Vector3.down * 9.81f * dt;
+                var own = r.GetComponent<Collider>();
+                Box from = own != null && own.live && !own.isTrigger ? own.bounds : default;
                 r.transform.position += r.velocity * dt;
+                if (own == null || !own.live || own.isTrigger || r.velocity.y >= 0) continue;
+                // A falling body comes to rest on top of a static solid box.
+                Box after = own.bounds;
+                float top = float.MinValue;
+                foreach (var s in Colliders().Where(c => !c.isTrigger && c.attachedRigidbody == null && !Ignored(own, c)))
+                {
+                    Box o = s.bounds;
+                    if (o.max.y <= from.min.y + 0.01f && o.max.y > after.min.y && after.min.x < o.max.x && after.max.x > o.min.x && after.min.z < o.max.z && after.max.z > o.min.z)
+                        top = Math.Max(top, o.max.y);
+                }
+                if (top == float.MinValue) continue;
+                r.transform.position += Vector3.up * (top - after.min.y);
+                r.velocity = new Vector3(r.velocity.x, 0, r.velocity.z);
             }
             var all = Colliders();
             var boxes = new Dictionary<Collider, Box>();
