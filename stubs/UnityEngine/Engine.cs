@@ -184,7 +184,9 @@ namespace UnityEngine
                 foreach (var f in t.GetFields(System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.Public |
                                               System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.DeclaredOnly))
                 {
-                    if (f.Attributes.HasFlag(System.Reflection.FieldAttributes.NotSerialized) || f.IsInitOnly) continue;
+#pragma warning disable SYSLIB0050 // [NonSerialized] marks the engine's own bookkeeping, as Unity's serializer reads it
+                    if (f.IsNotSerialized || f.IsInitOnly) continue;
+#pragma warning restore SYSLIB0050
                     object v = f.GetValue(from);
                     if (v is Object o && map.TryGetValue(o, out var m)) v = m;
                     else if (v is Array a && typeof(Object).IsAssignableFrom(a.GetType().GetElementType()))
