@@ -338,12 +338,12 @@ public class PlayerController : MonoBehaviour
          if (currentDirection == "N" || currentDirection == "S")
          {
             _smoothMoveEW = true;
-            smoothMovePosEW = transform.position + Vector3.right * 6F;
+            smoothMovePosEW = transform.position + new Vector3(charactorRight.x, 0F, charactorRight.z) * 2F;
          }
          else
          {
             _smoothMoveNS = true;
-            smoothMovePosNS = transform.position + Vector3.left * 6F;
+            smoothMovePosNS = transform.position + new Vector3(charactorRight.x, 0F, charactorRight.z) * 2F;
          }
          anim.SetTrigger(HashIDs.playerLeftSwitch);
       }
@@ -415,12 +415,12 @@ public class PlayerController : MonoBehaviour
          if (currentDirection == "N" || currentDirection == "S")
          {
             _smoothMoveEW = true;
-            smoothMovePosEW = transform.position + Vector3.left * 6F;
+            smoothMovePosEW = transform.position + new Vector3(charactorLeft.x, 0F, charactorLeft.z) * 2F;
          }
          else
          {
             _smoothMoveNS = true;
-            smoothMovePosNS = transform.position + Vector3.left * 6F;
+            smoothMovePosNS = transform.position + new Vector3(charactorLeft.x, 0F, charactorLeft.z) * 2F;
          }
          anim.SetTrigger(HashIDs.playerLeftSwitch);
       }

@@ -102,6 +102,8 @@ public class RunTests
         var next = Player.blocks.Single(b => b.activeSelf && b != Block(2));
         Assert.Equal(90, next.transform.eulerAngles.y, 1);
         Assert.Equal(new Vector3(203, 0, 192), next.transform.position);
+        Assert.Contains("fall Downl", play.Do("swipe left", "wait 1"));
+        Assert.True(PlayerController._playerDown && P.position.z > 196);
     }
 
     [Fact]
