@@ -71,10 +71,13 @@ namespace Example
 
             var spider = Obj("spider", null, 0, 0, 0, "spider_front_0", false);
             var spiderScript = Add<Spider>(spider);
-            Add<SpiderFrontCol>(Obj("front_col", spider, 0, 0, 25, "spider_front_col"));
-            Box(spider.transform.GetChild(0).gameObject, Lane, 4, 4, true, 2);
-            Add<SpiderBackCol>(Obj("back_col", spider, 0, 0, -8, "spider_back_col"));
-            Box(spider.transform.GetChild(1).gameObject, 3 * Lane, 4, 2, true, 2);
+            // The spider faces the player: its front trigger lies toward the player, in its lane.
+            var front = Obj("front_col", spider, 0, 0, 25, "spider_front_col");
+            Add<SpiderFrontCol>(front);
+            Box(front, Lane, 4, 4, true, 2);
+            var back = Obj("back_col", spider, 0, 0, -8, "spider_back_col");
+            Add<SpiderBackCol>(back);
+            Box(back, 3 * Lane, 4, 2, true, 2);
             var body = Obj("body", spider, 0, 0, 0, "spider_collider");
             body.layer = Obstacles;
             Box(body, 2, 1.5f, 2, false, 0.75f);
