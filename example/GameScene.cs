@@ -177,13 +177,14 @@ namespace Example
             gm.weapon_alpha = Add<TweenAlpha>(gm.weapon.gameObject);
             Button("add_weapon", gm.weapon.gameObject, 0, -50, gm.AddWeapon);
             gm.distanceLable = Label("distanceLable", root, 380, 290, "", false);
-            gm.weaponAddedLable = Label("weaponAddedLable", root, 0, 150);
+            gm.weaponAddedLable = Label("weaponAddedLable", root, 0, 150, "", false);
             gm.weaponAddedLable.color = Color.red;
             gm.pause_button = Button("pause_button", root, 440, 220, gm.PauseButtonTap, false);
             Button("boost", gm.pause_button, 0, -80, pc.Boost);
             gm.resume_button = Button("resume_button", root, 0, 0, gm.ResumeButtonTap, false);
             gm.timer = Obj("timer", root);
             gm.timerLable = Label("timerLable", gm.timer, 0, 60);
+            gm.timerLable.enabled = false;
             pc.timerUI = gm.timerLable;
 
             gm.landing_buttons = Obj("landing_buttons", root, 0, -400);
@@ -241,7 +242,7 @@ namespace Example
             Button("replay", gm.game_over_buttons, -150, -200, gm.ReplayButtonTap);
             Button("quit", gm.game_over_buttons, 150, -200, gm.QuitButtonTap);
 
-            gm.new_life = Obj("new_life", root);
+            gm.new_life = Obj("new_life", root, 0, 0, 0, null, false);
             Add<UISlider>(Obj("slider", gm.new_life));
             Button("life", gm.new_life, 0, -60, gm.LifeButtonTap);
             Label("life_text", gm.new_life, 0, 60, "New life for 500 coins");
