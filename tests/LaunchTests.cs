@@ -11,6 +11,11 @@ public class LaunchTests
         Assert.Equal(11, play.Pref("firstTime"));
         Assert.Equal(0, play.Pref("CoinCount"));
         Assert.Equal(10, play.Pref("WeaponCount"));
+        var start = Engine.Find("Main Camera").transform.position;
+        play.Do("wait 4");
+        var camera = Engine.Find("Main Camera").transform.position;
+        Assert.True(Vector3.Distance(camera, new Vector3(0, 11.3f, -191.6f)) < Vector3.Distance(start, new Vector3(0, 11.3f, -191.6f)) / 2);
+        Assert.Contains("buttons: play, menu, level2, quit", play.Screen);
 
         play = new Play("firstTime=11", "CoinCount=42", "WeaponCount=7");
         play.Do("wait 1");
