@@ -8,7 +8,7 @@ using System.Linq;
 
 namespace UnityEngine
 {
-    public struct Box
+    internal struct Box
     {
         public Vector3 min, max;
         public Box(Vector3 min, Vector3 max) { this.min = min; this.max = max; }
