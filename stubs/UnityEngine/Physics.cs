@@ -15,6 +15,7 @@ namespace UnityEngine
         public Vector3 center => (min + max) * 0.5f;
         public bool Overlaps(Box o) =>
             min.x <= o.max.x && max.x >= o.min.x && min.y <= o.max.y && max.y >= o.min.y && min.z <= o.max.z && max.z >= o.min.z;
+        public bool OverlapsXZ(Box o) => min.x < o.max.x && max.x > o.min.x && min.z < o.max.z && max.z > o.min.z;
         public Box Union(Box o) => new Box(Vector3.Min(min, o.min), Vector3.Max(max, o.max));
         public Box Grow(float d) => new Box(min - Vector3.one * d, max + Vector3.one * d);
         public Vector3 Closest(Vector3 p) => Vector3.Max(min, Vector3.Min(max, p));
@@ -81,7 +82,7 @@ namespace UnityEngine
                 foreach (var s in solids)
                 {
                     Box o = s.bounds;
-                    if (o.max.y <= bottom + stepOffset && o.max.y >= lowest && b.min.x < o.max.x && b.max.x > o.min.x && b.min.z < o.max.z && b.max.z > o.min.z)
+                    if (o.max.y <= bottom + stepOffset && o.max.y >= lowest && b.OverlapsXZ(o))
                         floor = Math.Max(floor, o.max.y);
                 }
                 isGrounded = floor > float.MinValue;
@@ -225,7 +226,7 @@ namespace UnityEngine
                 foreach (var s in Colliders().Where(c => !c.isTrigger && c.attachedRigidbody == null && !Ignored(own, c)))
                 {
                     Box o = s.bounds;
-                    if (o.max.y <= from.min.y + 0.01f && o.max.y > after.min.y && after.min.x < o.max.x && after.max.x > o.min.x && after.min.z < o.max.z && after.max.z > o.min.z)
+                    if (o.max.y <= from.min.y + 0.01f && o.max.y > after.min.y && after.OverlapsXZ(o))
                         top = Math.Max(top, o.max.y);
                 }
                 if (top == float.MinValue) continue;
