@@ -212,6 +212,8 @@ namespace UnityEngine
         /// started or stopped touching. A body's box is swept from where it was a step before.</summary>
         internal static void Simulate(float dt)
         {
+            // Static solid boxes don't move while the bodies do: found once a step, when a body falls.
+            List<(Collider collider, Box box)> statics = null;
             foreach (var r in Engine.objects.Where(g => g.activeInHierarchy).SelectMany(g => g.components.OfType<Rigidbody>()).ToList())
             {
                 if (r.isKinematic) continue;
@@ -223,9 +225,10 @@ namespace UnityEngine
                 // A falling body comes to rest on top of a static solid box.
                 Box after = own.bounds;
                 float top = float.MinValue;
-                foreach (var s in Colliders().Where(c => !c.isTrigger && c.attachedRigidbody == null && !Ignored(own, c)))
+                statics ??= Colliders().Where(c => !c.isTrigger && c.attachedRigidbody == null).Select(c => (c, c.bounds)).ToList();
+                foreach (var (s, o) in statics)
                 {
-                    Box o = s.bounds;
+                    if (Ignored(own, s)) continue;
                     if (o.max.y <= from.min.y + 0.01f && o.max.y > after.min.y && after.OverlapsXZ(o))
                         top = Math.Max(top, o.max.y);
                 }
