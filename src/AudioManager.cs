@@ -25,7 +25,9 @@ public class AudioManager : MonoBehaviour {
 		coinAudio = audioSources [2];
 		swipe_ = swipe;
 		weaponHit_ = weaponHit;
+		playerDown_ = playerDown;
 		rockSlide_ = rockSlide;
+		stoneFall_ = stoneFall;
 		buttonTap_ = buttonTap;
 	}
 	// Use this for initialization
