@@ -345,7 +345,7 @@ public class PlayerController : MonoBehaviour
             _smoothMoveNS = true;
             smoothMovePosNS = transform.position + new Vector3(charactorRight.x, 0F, charactorRight.z) * 2F;
          }
-         anim.SetTrigger(HashIDs.playerLeftSwitch);
+         anim.SetTrigger(HashIDs.playerRightSwitch);
       }
    }
 
