@@ -70,6 +70,7 @@ public class PlayerDummy : MonoBehaviour {
     public void NewLife() {
         cameraFB = Vector3.zero;
         devident = 0.0f;
+        t = 0.0f;
         GameManager._cameraForward = false;
         GameManager._cameraBehind = false;
     }

@@ -143,6 +143,11 @@ public class HazardTests
         play.Do("wait 1.5");
         Assert.True(Player.speed > 0 && !PlayerController._playerDown);
         Assert.Contains("pause_button", play.Screen);
+        var dummy = Engine.Find("player_dummy").transform;
+        play.Until(() => PlayerController._playerDown);
+        float z = dummy.position.z;
+        play.Do("wait 0.5");
+        Assert.True(dummy.position.z < z - 1);
 
         play = Running("CoinCount=600");
         play.Until(() => PlayerController._playerDown);
