@@ -17,6 +17,7 @@ public class Spider : MonoBehaviour {
     void OnEnable() {
         _playerEnter = false;
         _once = true;
+        tempPos = Vector3.zero;
     }
 
     // Update is called once per frame

@@ -26,7 +26,7 @@ public class HazardTests
     [Fact]
     public void ASpiderCrawlsOnItsFrontTriggerAWeaponKillsItAndItsTouchEndsTheGame()
     {
-        var play = Running("WeaponCount=10");
+        var play = Running("WeaponCount=10", "CoinCount=600");
         var spider = Spider0;
         float z = spider.transform.position.z;
         play.Until(() => P.position.z > -68);
@@ -37,6 +37,16 @@ public class HazardTests
         Assert.False(spider.gameObject.activeSelf);
         Assert.True(Engine.Find("spiderDead").activeSelf && Get<ParticleSystem>("spiderDead").isPlaying);
         Assert.False(Over(play.Until(() => P.position.z > -30)));
+        // Block 2's exit hands the dead spider to the next block; a new life leaves it there.
+        play.Until(() => P.position.z > 85);
+        play.Do("tap boost");
+        play.Until(() => P.position.z > 185 && P.position.y < 2);
+        play.Do("swipe right");
+        play.Until(() => P.position.x > 60);
+        Assert.True(spider.gameObject.activeSelf);
+        var placed = spider.transform.position;
+        play.Do("swipe left", "wait 1", "tap life", "wait 0.2");
+        Assert.Equal(placed, spider.transform.position);
 
         play = Running();
         Assert.True(Over(play.Until(() => PlayerController._playerDown)));
