@@ -50,8 +50,8 @@ public class WoodBarrel : MonoBehaviour {
         // Must be captured before RepositionBrockenPart, which restores localPosition from wbp.
         wbp = transform.localPosition;
         RepositionBrockenPart();
-        // The parent's position is restored on a new life.
-        tempPos = transform.parent.position;
+        // The parent's place in its block is restored on a new life.
+        tempPos = transform.parent.localPosition;
     }
 
     void OnEnable() {
@@ -78,10 +78,10 @@ public class WoodBarrel : MonoBehaviour {
                 transform.localPosition += moveDirection * 0.06f;
             }
         }
-        // A new life moves the parent back and stops sliding. The barrel's own local position is
-        // not touched here.
+        // A new life moves the parent and the barrel back and stops sliding.
         if(GameManager._newLife) {
-            transform.parent.position = tempPos;
+            transform.parent.localPosition = tempPos;
+            transform.localPosition = wbp;
             _frontCol = false;
         }
     }

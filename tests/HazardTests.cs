@@ -88,6 +88,17 @@ public class HazardTests
         play.Do("key RightArrow");
         Assert.True(Over(play.Until(() => PlayerController._playerDown)));
         Assert.InRange(In0<WoodBarrel>().transform.position.z - P.position.z, 0, 3);
+
+        // Block 2 comes round again after block 1; a new life there leaves its barrel in it.
+        play = RunTests.ToTheMover("CoinCount=600");
+        play.Do("swipe right");
+        play.Until(() => P.position.x > 60);
+        play.Do("wait 0.5", "tap boost");
+        play.Until(() => P.position.x > 430);
+        Assert.Equal(403, Player.blocks[2].transform.position.x);
+        var stand = Player.blocks[2].GetComponentsInChildren<WoodBarrel>()[0].transform.parent;
+        play.Do("swipe left", "wait 0.3", "swipe left", "wait 1", "tap life", "wait 0.2");
+        Assert.Equal(new Vector3(6, 0, 92), stand.localPosition);
     }
 
     [Fact]

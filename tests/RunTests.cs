@@ -77,9 +77,9 @@ public class RunTests
     }
 
     /// <summary>Boosts over block 0 and the next one (block 2, a right turn) to its mover.</summary>
-    static Play ToTheMover()
+    internal static Play ToTheMover(params string[] prefs)
     {
-        var play = Running();
+        var play = Running(prefs);
         play.Do("tap boost");
         play.Until(() => P.position.z > 40 && P.position.y < 2);
         play.Do("wait 0.5", "tap boost");
