@@ -6,20 +6,16 @@ public class Coins : MonoBehaviour
     public GameObject coinPool;
     private Transform[] temp;
 
-    public Coins()
-    {
-    }
-
     public void CoinStart()
     {
-        this.coinPoolRef = this.coinPool.GetComponent<CoinPool>();
-        this.temp = new Transform[base.transform.childCount];
-        for (int i = 0; i < base.transform.childCount; i++)
+        coinPoolRef = coinPool.GetComponent<CoinPool>();
+        temp = new Transform[transform.childCount];
+        for (int i = 0; i < transform.childCount; i++)
         {
-            this.temp[i] = this.coinPoolRef.GetCoin().transform;
-            this.temp[i].gameObject.SetActive(true);
-            this.temp[i].gameObject.tag = "coin_" + (GameData.blockCount % 2);
-            this.temp[i].position = base.transform.GetChild(i).transform.position;
+            temp[i] = coinPoolRef.GetCoin().transform;
+            temp[i].gameObject.SetActive(true);
+            temp[i].gameObject.tag = "coin_" + (GameData.blockCount % 2);
+            temp[i].position = transform.GetChild(i).position;
         }
     }
 }

@@ -12,10 +12,6 @@ public class GameData : MonoBehaviour
     public static string rateItURL;
     public static string moreGamesURL;
 
-    public GameData()
-    {
-    }
-
     private void Start()
     {
         coinRotationSpeed = 5;
@@ -23,20 +19,20 @@ public class GameData : MonoBehaviour
         blockCount = 0;
         if (Application.platform == RuntimePlatform.Android)
         {
-            if (this.CID == 0x2713)
+            if (CID == 10003)
             {
                 rateItURL = "https://play.google.com/store/apps/details?id=com.example.ninjarunner";
                 moreGamesURL = "https://play.google.com/store/apps/developer?id=Example+Studio";
             }
-            if (this.CID == 0x2714)
+            if (CID == 10004)
             {
-                rateItURL = "http://www.portal.example/wap/index.aspx?Cid=" + this.CID + "&Appid=" + this.PID + string.Empty;
-                moreGamesURL = "http://www.portal.example/wap/index.aspx?Cid=" + this.CID + string.Empty;
+                rateItURL = "http://www.portal.example/wap/index.aspx?Cid=" + CID + "&Appid=" + PID;
+                moreGamesURL = "http://www.portal.example/wap/index.aspx?Cid=" + CID;
             }
-            if (this.CID == 0x2715)
+            if (CID == 10005)
             {
-                rateItURL = "http://www.portal.example/wap/index.aspx?Cid=" + this.CID + "&Appid=" + this.PID + string.Empty;
-                moreGamesURL = "http://www.portal.example/wap/index.aspx?Cid=" + this.CID + string.Empty;
+                rateItURL = "http://www.portal.example/wap/index.aspx?Cid=" + CID + "&Appid=" + PID;
+                moreGamesURL = "http://www.portal.example/wap/index.aspx?Cid=" + CID;
             }
         }
     }
