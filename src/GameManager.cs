@@ -83,7 +83,7 @@ public class GameManager : MonoBehaviour
 		weaponAddedLable.gameObject.SetActive (false);
 		audioManager = GetComponent<AudioManager> ();
 		_once = true;
-		_startPipeBreaking = false;;
+		_startPipeBreaking = false;
 		_playReposition = false;
 		_recordReposition = false;
 		

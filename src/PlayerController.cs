@@ -530,7 +530,7 @@ public class PlayerController : MonoBehaviour
                ThrowWeapon();
             }
          }
-         if ((Mathf.Abs(gestureX) > gestureSize || Mathf.Abs(gestureY) > gestureSize))
+         if (Mathf.Abs(gestureX) > gestureSize || Mathf.Abs(gestureY) > gestureSize)
          {
             if (!_playerDown)
             {
@@ -962,7 +962,7 @@ public class PlayerController : MonoBehaviour
                   {
                      if (nextBlock.transform.GetChild(i).gameObject.tag == "entry_point")
                      {
-                        nextBlock.transform.position = new Vector3(colExit.transform.position.x, 10, colExit.transform.position.z) + (nextBlock.transform.position - (nextBlock.transform.GetChild(i).gameObject.transform.position)) + new Vector3(0, nextBlockY, distaceBtBlocks);
+                        nextBlock.transform.position = new Vector3(colExit.transform.position.x, 10, colExit.transform.position.z) + (nextBlock.transform.position - nextBlock.transform.GetChild(i).position) + new Vector3(0, nextBlockY, distaceBtBlocks);
                         break;
                      }
                   }
@@ -976,7 +976,7 @@ public class PlayerController : MonoBehaviour
                   {
                      if (nextBlock.transform.GetChild(i).gameObject.tag == "entry_point")
                      {
-                        nextBlock.transform.position = new Vector3(colExit.transform.position.x, 10, colExit.transform.position.z) + (nextBlock.transform.position - (nextBlock.transform.GetChild(i).gameObject.transform.position)) + new Vector3(0, nextBlockY, -distaceBtBlocks);
+                        nextBlock.transform.position = new Vector3(colExit.transform.position.x, 10, colExit.transform.position.z) + (nextBlock.transform.position - nextBlock.transform.GetChild(i).position) + new Vector3(0, nextBlockY, -distaceBtBlocks);
                         break;
                      }
                   }
@@ -990,7 +990,7 @@ public class PlayerController : MonoBehaviour
                   {
                      if (nextBlock.transform.GetChild(i).gameObject.tag == "entry_point")
                      {
-                        nextBlock.transform.position = new Vector3(colExit.transform.position.x, 10, colExit.transform.position.z) + (nextBlock.transform.position - (nextBlock.transform.GetChild(i).gameObject.transform.position)) + new Vector3(-distaceBtBlocks, nextBlockY, 0);
+                        nextBlock.transform.position = new Vector3(colExit.transform.position.x, 10, colExit.transform.position.z) + (nextBlock.transform.position - nextBlock.transform.GetChild(i).position) + new Vector3(-distaceBtBlocks, nextBlockY, 0);
                         break;
                      }
                   }
@@ -1004,7 +1004,7 @@ public class PlayerController : MonoBehaviour
                   {
                      if (nextBlock.transform.GetChild(i).gameObject.tag == "entry_point")
                      {
-                        nextBlock.transform.position = new Vector3(colExit.transform.position.x, 10, colExit.transform.position.z) + (nextBlock.transform.position - (nextBlock.transform.GetChild(i).gameObject.transform.position)) + new Vector3(distaceBtBlocks, nextBlockY, 0);
+                        nextBlock.transform.position = new Vector3(colExit.transform.position.x, 10, colExit.transform.position.z) + (nextBlock.transform.position - nextBlock.transform.GetChild(i).position) + new Vector3(distaceBtBlocks, nextBlockY, 0);
                         break;
                      }
                   }
@@ -1261,7 +1261,7 @@ public class PlayerController : MonoBehaviour
 
    public int GetDistaceTravelled()
    {
-      return (int)((distanceTravelled + checkDistance));
+      return (int)(distanceTravelled + checkDistance);
    }
 
    public int GetHighestDistace()
@@ -1277,7 +1277,7 @@ public class PlayerController : MonoBehaviour
 
    GameObject GetNextBlock()
    {
-      random = (int)(UnityEngine.Random.value * 1000);
+      random = (int)(Random.value * 1000);
 
       maxSpeed = maxSpeed + 0.5F;
       if (GameData.blockCount % 2 == 0)

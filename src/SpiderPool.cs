@@ -23,7 +23,7 @@ public class SpiderPool : MonoBehaviour {
         // more spiders than are inactive.
         for(p=0; p<noOfSpider; p++) {
             if (!transform.GetChild(p).gameObject.activeInHierarchy) {
-                transform.GetChild(p).gameObject.transform.localPosition = new Vector3(0, 0, 0);
+                transform.GetChild(p).localPosition = new Vector3(0, 0, 0);
                 break;
             }
         }

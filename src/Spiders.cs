@@ -18,8 +18,8 @@ public class Spiders : MonoBehaviour {
             // Activating first lets Spider.OnEnable reset its flags before placement.
             temp[i].gameObject.SetActive(true);
             temp[i].gameObject.tag = "spider_front_" + GameData.blockCount % 2;
-            temp[i].position = transform.GetChild(i).transform.position;
-            temp[i].rotation = transform.GetChild(i).transform.rotation;
+            temp[i].position = transform.GetChild(i).position;
+            temp[i].rotation = transform.GetChild(i).rotation;
         }
     }
 }

@@ -26,7 +26,7 @@ public class WoodBarrel : MonoBehaviour {
     void Start() {
         woodBarrelChild = new Transform[transform.childCount];
         for (int i = 0; i < transform.childCount; i++) {
-            woodBarrelChild[i] = transform.GetChild(i).transform;
+            woodBarrelChild[i] = transform.GetChild(i);
         }
 
         switch (current) {
@@ -118,8 +118,8 @@ public class WoodBarrel : MonoBehaviour {
             transform.GetChild(i).GetComponent<Rigidbody>().useGravity = false;
             transform.GetChild(i).GetComponent<Rigidbody>().isKinematic = true;
             transform.GetChild(i).GetComponent<Collider>().enabled = true;
-            transform.GetChild(i).transform.localRotation = Quaternion.Euler(0, 0, 0);
-            transform.GetChild(i).transform.localPosition = new Vector3(0, 0, 0);
+            transform.GetChild(i).localRotation = Quaternion.Euler(0, 0, 0);
+            transform.GetChild(i).localPosition = new Vector3(0, 0, 0);
             _collided = false;
         }
         gameObject.GetComponent<Collider>().enabled = true;
