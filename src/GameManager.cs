@@ -49,7 +49,7 @@ public class GameManager : MonoBehaviour
 	private Vector3 gameScorePos;
 	private Vector3 bestScorePos;
 
-	private Vector3 u1, u2, u3, u4, u5, u6, u7, u8, u9, u10, u11, u12, u13, u14;
+	private Vector3 menuButtonsVelocity, landingButtonsVelocity, gameOverVelocity, gameOverButtonsVelocity, quitTextVelocity, quitButtonsVelocity, settingPopupVelocity, buynowPopupVelocity, infoPopupVelocity, newLifeVelocity, gameScoreVelocity, bestScoreVelocity;
 
 	private Animator anim;
 	private SmoothFollow2 sf2;
@@ -207,18 +207,18 @@ public class GameManager : MonoBehaviour
 
 		branch.transform.localPosition = Vector3.Lerp (branch.transform.localPosition, new Vector3 (0f, 2f, 2.8f),0.002f);
 	
-		menu_buttons.transform.localPosition = Vector3.SmoothDamp (menu_buttons.transform.localPosition, menuButtonPos, ref u1, 0.1f);
-		landing_buttons.transform.localPosition = Vector3.SmoothDamp (landing_buttons.transform.localPosition, landingButtonPos, ref u2, 0.1f);
-		game_over.transform.localPosition = Vector3.SmoothDamp (game_over.transform.localPosition, gameOverPos, ref u3, 0.1f);
-		game_over_buttons.transform.localPosition = Vector3.SmoothDamp (game_over_buttons.transform.localPosition, gameOverButtonPos, ref u4, 0.1f);
-		quit_text.transform.localPosition = Vector3.SmoothDamp (quit_text.transform.localPosition, quitTextPos, ref u5, 0.1f);
-		quit_buttons.transform.localPosition = Vector3.SmoothDamp (quit_buttons.transform.localPosition, quitButtonPos, ref u6, 0.1f);
-		setting_popup.transform.localPosition = Vector3.SmoothDamp (setting_popup.transform.localPosition, settingPopupPos, ref u7, 0.1f);
-		buynow_popup.transform.localPosition = Vector3.SmoothDamp (buynow_popup.transform.localPosition, buynowPopupPos, ref u8, 0.1f);
-		info_popup.transform.localPosition = Vector3.SmoothDamp (info_popup.transform.localPosition, infoPopupPos, ref u9, 0.1f);
-		new_life.transform.localPosition = Vector3.SmoothDamp (new_life.transform.localPosition, newLifePos, ref u10, 0.1f);
-		game_score.transform.localPosition = Vector3.SmoothDamp (game_score.transform.localPosition, gameScorePos, ref u11, 0.1f);
-		best_score.transform.localPosition = Vector3.SmoothDamp (best_score.transform.localPosition, bestScorePos, ref u12, 0.1f);
+		menu_buttons.transform.localPosition = Vector3.SmoothDamp (menu_buttons.transform.localPosition, menuButtonPos, ref menuButtonsVelocity, 0.1f);
+		landing_buttons.transform.localPosition = Vector3.SmoothDamp (landing_buttons.transform.localPosition, landingButtonPos, ref landingButtonsVelocity, 0.1f);
+		game_over.transform.localPosition = Vector3.SmoothDamp (game_over.transform.localPosition, gameOverPos, ref gameOverVelocity, 0.1f);
+		game_over_buttons.transform.localPosition = Vector3.SmoothDamp (game_over_buttons.transform.localPosition, gameOverButtonPos, ref gameOverButtonsVelocity, 0.1f);
+		quit_text.transform.localPosition = Vector3.SmoothDamp (quit_text.transform.localPosition, quitTextPos, ref quitTextVelocity, 0.1f);
+		quit_buttons.transform.localPosition = Vector3.SmoothDamp (quit_buttons.transform.localPosition, quitButtonPos, ref quitButtonsVelocity, 0.1f);
+		setting_popup.transform.localPosition = Vector3.SmoothDamp (setting_popup.transform.localPosition, settingPopupPos, ref settingPopupVelocity, 0.1f);
+		buynow_popup.transform.localPosition = Vector3.SmoothDamp (buynow_popup.transform.localPosition, buynowPopupPos, ref buynowPopupVelocity, 0.1f);
+		info_popup.transform.localPosition = Vector3.SmoothDamp (info_popup.transform.localPosition, infoPopupPos, ref infoPopupVelocity, 0.1f);
+		new_life.transform.localPosition = Vector3.SmoothDamp (new_life.transform.localPosition, newLifePos, ref newLifeVelocity, 0.1f);
+		game_score.transform.localPosition = Vector3.SmoothDamp (game_score.transform.localPosition, gameScorePos, ref gameScoreVelocity, 0.1f);
+		best_score.transform.localPosition = Vector3.SmoothDamp (best_score.transform.localPosition, bestScorePos, ref bestScoreVelocity, 0.1f);
 
 		if (Input.GetMouseButtonDown (0) && sf2.enabled == true && pause_button.activeInHierarchy == true) {
 			_inputDetect = true;
@@ -304,10 +304,10 @@ public class GameManager : MonoBehaviour
 		ButtonTapSound ();
 	}
 
-	public static int staticCounter;
+	public static int gameOverCount;
 
 	public void GameOver() {
-		staticCounter ++;
+		gameOverCount ++;
 		if (_showLife) {
 			if (playerController.GetCoinCount () > 499) {
 				pause_button.SetActive(false);
