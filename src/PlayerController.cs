@@ -20,7 +20,7 @@ public class PlayerController : MonoBehaviour
 
 
 
-   private GameObject[] ninjaWeaponPool2;
+   private GameObject[] ninjaWeapons;
 
    private GameObject currectBlock;
    private GameObject nextBlock;
@@ -117,7 +117,7 @@ public class PlayerController : MonoBehaviour
    void Awake()
    {
       Application.targetFrameRate = 30;
-      ninjaWeaponPool2 = new GameObject[ninjaWeaponPool.transform.childCount];
+      ninjaWeapons = new GameObject[ninjaWeaponPool.transform.childCount];
    }
 
    // Use this for initialization
@@ -259,12 +259,12 @@ public class PlayerController : MonoBehaviour
          {
 
 
-            ninjaWeaponPool2[i] = ninjaWeaponPool.transform.GetChild(i).gameObject;
-            ninjaWeaponPool2[i].transform.position = transform.position + Vector3.up;
-            ninjaWeaponPool2[i].transform.rotation = Quaternion.Euler(270, 0, 0);
-            ninjaWeaponPool2[i].SetActive(true);
-            ninjaWeaponPool2[i].GetComponent<Rigidbody>().velocity = Vector3.zero;
-            ninjaWeaponPool2[i].GetComponent<Rigidbody>().velocity = new Vector3(moveDirection.x * 5f, 0f, moveDirection.z * 5f);
+            ninjaWeapons[i] = ninjaWeaponPool.transform.GetChild(i).gameObject;
+            ninjaWeapons[i].transform.position = transform.position + Vector3.up;
+            ninjaWeapons[i].transform.rotation = Quaternion.Euler(270, 0, 0);
+            ninjaWeapons[i].SetActive(true);
+            ninjaWeapons[i].GetComponent<Rigidbody>().velocity = Vector3.zero;
+            ninjaWeapons[i].GetComponent<Rigidbody>().velocity = new Vector3(moveDirection.x * 5f, 0f, moveDirection.z * 5f);
 
             weaponCount--;
             gameManager.WeaponThrowSound();
